@@ -275,10 +275,12 @@ namespace TORTEZA.SysReader2Helper
             METHOD_NAME = "Clear";
             try
             {
-                // Clearing goes through the enumerator and is not taken under lockObject, unlike
-                // lookups and adds.
-                m_SysIEnum.Clear();
-                m_iTotalCount = 0;
+                // Clearing goes through the enumerator, under lockObject like lookups and adds.
+                lock (lockObject)
+                {
+                    m_SysIEnum.Clear();
+                    m_iTotalCount = 0;
+                }
             }
             catch (Exception oErr)
             {
@@ -298,12 +300,15 @@ namespace TORTEZA.SysReader2Helper
             bool res = false;
             try
             {
-                res = m_SysIEnum.Remove(key);
-                // The count is never allowed to go below zero, even if it has drifted from the
-                // real contents.
-                if (res)
-                    if (m_iTotalCount > 0)
-                        m_iTotalCount--;
+                lock (lockObject)
+                {
+                    res = m_SysIEnum.Remove(key);
+                    // The count is never allowed to go below zero, even if it has drifted from the
+                    // real contents.
+                    if (res)
+                        if (m_iTotalCount > 0)
+                            m_iTotalCount--;
+                }
             }
             catch (Exception oErr)
             {

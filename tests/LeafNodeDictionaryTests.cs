@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using TORTEZA.SysReader2Helper;
 using Xunit;
 
@@ -96,6 +97,34 @@ namespace TORTEZA.SysReader2Helper.Tests
             Assert.False(dict.ContainsKey("b"));
             dict.Add("b", 7);
             Assert.Equal(7, dict["b"]);
+        }
+
+        [Fact]
+        public void RemoveAndClearWhileAddingKeepCountTrue()
+        {
+            const int n = 200000;
+            var dict = new LeafNodeDictionary<int, int>(3);
+            for (int i = 1; i <= n; i++)
+                dict.Add(-i, i);
+            int Pairs() { int pairs = 0; foreach (var pair in dict) pairs++; return pairs; }
+
+            var adding = new Thread(() => { for (int i = 1; i <= n; i++) dict.Add(i, i); });
+            adding.Start();
+            for (int i = 1; i <= n; i++)
+                Assert.True(dict.Remove(-i));
+            adding.Join();
+            Assert.Equal(n, dict.Count);
+            Assert.Equal(n, Pairs());
+
+            int key = n;
+            for (int round = 0; round < 3000; round++)
+            {
+                var clearing = new Thread(dict.Clear);
+                clearing.Start();
+                while (clearing.IsAlive)
+                    dict.Add(++key, key);
+                Assert.Equal(Pairs(), dict.Count);
+            }
         }
 
         [Fact]
