@@ -239,10 +239,11 @@ namespace TORTEZA.SysReader2Helper
                                 else // last dictionary is reached, so write into log file
                                 {
                                     m_objLogFile.LogDebug("Fatal:last dictionary reached");
+                                    break;
                                 }
                             }
-                            // The count rises even when the item was dropped in the last table, so
-                            // Count can exceed the number of stored items.
+                            // The count rises only for a stored item; one dropped in the last table
+                            // leaves it as it was.
                             m_iTotalCount++;
 
                             //once added , break the loop.
