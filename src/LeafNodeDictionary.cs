@@ -6,12 +6,9 @@ using Logger;
 namespace TORTEZA.SysReader2Helper
 {
     /// <summary>
-    /// Holds the item types selected for scanning.
-    /// </summary>
-    [Serializable]
-    /// <summary>
     /// Dictionary that spreads its items over several inner dictionaries.
     /// </summary>
+    [Serializable]
     public class LeafNodeDictionary<TKey, TValue>
     {
         #region private data members

@@ -3,10 +3,10 @@ using System.Runtime.CompilerServices;
 
 namespace TORTEZA.SysReader2Helper
 {
-    [Serializable]
     /// <summary>
     /// Holds the item types selected for scanning.
     /// </summary>
+    [Serializable]
     public class scanObject
     {
         #region public data members
