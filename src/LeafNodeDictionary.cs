@@ -81,8 +81,6 @@ namespace TORTEZA.SysReader2Helper
         public LeafNodeDictionary()
         {
             CLASS_NAME = "LeafNodeDictionary";
-            METHOD_NAME = string.Empty;
-
             METHOD_NAME = "LeafNodeDictionary";
 
             m_iTotalCount = 0;
@@ -107,8 +105,6 @@ namespace TORTEZA.SysReader2Helper
         public LeafNodeDictionary(int p_iDictArraySize)
         {
             CLASS_NAME = "LeafNodeDictionary";
-            METHOD_NAME = string.Empty;
-
             METHOD_NAME = "LeafNodeDictionary";
 
             m_iTotalCount = 0;
